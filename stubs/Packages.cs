@@ -6,10 +6,7 @@ using System.Collections.Generic;
 namespace NaughtyAttributes
 {
     [AttributeUsage(AttributeTargets.Method)]
-    public class ButtonAttribute : Attribute
-    {
-        public ButtonAttribute(string text = null) { }
-    }
+    public class ButtonAttribute : Attribute { }
 }
 
 namespace AYellowpaper.SerializedCollections

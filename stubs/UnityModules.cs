@@ -91,7 +91,8 @@ namespace UnityEngine.Playables
 {
     public class PlayableDirector : Behaviour
     {
-        public double duration, time;
+        public double duration;
+        double time;
         bool playing;
         public event Action<PlayableDirector> stopped;
 
