@@ -43,15 +43,15 @@ public class AudioManager : MonoBehaviour
         sfx = RuntimeManager.GetBus("bus:/SFX");
         ambience = RuntimeManager.GetBus("bus:/Ambience");
         
-        // At startup the PlayerPrefs slider keys are seeded from the buses' current volumes, and
-        // the sliders read these keys when enabled.
+        // At startup the saved slider keys, or the buses' current volumes where none is saved, are
+        // applied to the buses and stored, and the sliders read these keys when enabled.
         music.getVolume(out var musicVolume);
         ambience.getVolume(out var ambienceVolume);
         sfx.getVolume(out var sfxVolume);
         
-        PlayerPrefs.SetFloat(AudioVolumeSliderType.MusicVolume.ToString(), musicVolume);
-        PlayerPrefs.SetFloat(AudioVolumeSliderType.AmbienceVolume.ToString(), ambienceVolume);
-        PlayerPrefs.SetFloat(AudioVolumeSliderType.SFXVolume.ToString(), sfxVolume);
+        HandleMusicVolume(PlayerPrefs.GetFloat(AudioVolumeSliderType.MusicVolume.ToString(), musicVolume));
+        HandleAmbienceVolume(PlayerPrefs.GetFloat(AudioVolumeSliderType.AmbienceVolume.ToString(), ambienceVolume));
+        HandleSFXVolume(PlayerPrefs.GetFloat(AudioVolumeSliderType.SFXVolume.ToString(), sfxVolume));
         PlayerPrefs.Save();
     }
     

@@ -81,12 +81,13 @@ public class DayManager : MonoBehaviour
             // fires and lastHour jumps to the new hour.
             if (currentHour > lastHour)
             {
+                int previousHour = lastHour;
                 lastHour = currentHour;
                 
                 HourPassedEvent?.Invoke();
 
-                // This only happens when lastHour lands exactly on 18.
-                if (lastHour == 18)
+                // This happens once, on the frame that reaches or passes hour 18.
+                if (previousHour < 18 && lastHour >= 18)
                 {
                     StopDaySounds();
                     UIManager.Instance.NightClockBackground();
@@ -108,7 +109,8 @@ public class DayManager : MonoBehaviour
     [Button()]
     public void SetNight()
     {
-        eventInstances.ForEach(sound => sound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
+        eventInstances.ForEach(sound => { sound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT); sound.release(); });
+        eventInstances.Clear();
         currentDayTime = 0f;
         
         isDay = false;
@@ -122,7 +124,8 @@ public class DayManager : MonoBehaviour
     {
         if (isDay == false)
         {
-            eventInstances.ForEach(sound => sound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
+            eventInstances.ForEach(sound => { sound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT); sound.release(); });
+            eventInstances.Clear();
             InventoryManager.Instance.ResetInventory();
             lastHour = 0;
             currentDayTime = 0f;
@@ -140,7 +143,7 @@ public class DayManager : MonoBehaviour
             EventInstance music = RuntimeManager.CreateInstance(dayMusic);
             music.start();
         
-            // Instances are tracked so that later stop calls reach them.
+            // Instances are tracked so that later stop and release calls reach them.
             eventInstances.Add(ambience);
             eventInstances.Add(music);
         }
@@ -148,7 +151,8 @@ public class DayManager : MonoBehaviour
     
     public void StopDaySounds()
     {
-        eventInstances.ForEach(sound => sound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT));
+        eventInstances.ForEach(sound => { sound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT); sound.release(); });
+        eventInstances.Clear();
         
         EventInstance ambience = RuntimeManager.CreateInstance(nightAmbience);
         ambience.start();

@@ -83,9 +83,7 @@ public class UIManager : MonoBehaviour
                 slotAtual.itemIcon.sprite = itemToDisplay.itemIcon;
                 slotAtual.itemQuantity.text = $"{inventarioSlot.quantity} / {qtd}";
 
-                // Checks only on exact equality, so collecting more than needed shows the count
-                // again.
-                if (inventarioSlot.quantity == qtd)
+                if (inventarioSlot.quantity >= qtd)
                 {
                     slotAtual.itemQuantity.text = "";
                     slotAtual.checkIcon.gameObject.SetActive(true);

@@ -50,6 +50,9 @@ namespace FMOD.Studio
             }
         }
 
+        // Frees the instance once it has stopped; the stand-in holds nothing more to free.
+        public void release() { }
+
         public void set3DAttributes(FMOD.ATTRIBUTES_3D attributes) => sound.position = attributes.position;
     }
 }

@@ -51,14 +51,15 @@ public class JobTests
     }
 
     [Fact]
-    public void SlidersShowTheStoredVolumesAndEachSetsItsOwnBusAndKey()
+    public void TheStoredVolumesReachTheBusesAndSlidersAndEachSliderSetsItsOwnBusAndKey()
     {
-        Session.Start(0);
         PlayerPrefs.SetFloat("MusicVolume", 0.1f);
         PlayerPrefs.SetFloat("AmbienceVolume", 0.2f);
         PlayerPrefs.SetFloat("SFXVolume", 0.3f);
+        Session.Start(0);
         Session.Do("config");
         Assert.Equal(new[] { 0.1f, 0.2f, 0.3f }, Object.FindObjectsOfType<Slider>().Select(slider => slider.value));
+        Assert.Equal(new[] { 0.1f, 0.2f, 0.3f }, new[] { "bus:/Music", "bus:/Ambience", "bus:/SFX" }.Select(path => { RuntimeManager.GetBus(path).getVolume(out float volume); return volume; }));
 
         Session.Do("volume music 0.4", "volume ambience 0.5", "volume sfx 0.6");
         foreach (var (bus, key, value) in new[] { ("bus:/Music", "MusicVolume", 0.4f), ("bus:/Ambience", "AmbienceVolume", 0.5f), ("bus:/SFX", "SFXVolume", 0.6f) })
@@ -135,7 +136,7 @@ public class JobTests
         Assert.Equal(1, InventoryManager.Instance.GetItemQuantity(item));
         Assert.True(!pickup.gameObject.activeSelf && slot.checkIcon.gameObject.activeSelf);
         InventoryManager.Instance.AddItem(item, 1);
-        Assert.True(!slot.checkIcon.gameObject.activeSelf && slot.itemQuantity.text == "2 / 1");
+        Assert.True(slot.checkIcon.gameObject.activeSelf && slot.itemQuantity.text == "");
 
         var sign = Object.FindObjectOfType<Dialogue>();
         Reach(Object.FindObjectOfType<NPCInteraction>());
