@@ -87,15 +87,13 @@ public class ItemRandomizer : MonoBehaviour
             // to 6.
             int numberID = UnityEngine.Random.Range(minItemID, maxItemID + 1);
 
-            int quantity = quantityPerItem;
-
             if (!itemsAlreadyInstantiated.Contains(numberID))
             {
                 itemsAlreadyInstantiated.Add(numberID);
 
                 ItemData selectedItem = itemDataBase.First(item => item.itemID == numberID);
 
-                newRecipeItems.Add(selectedItem, quantity);
+                newRecipeItems.Add(selectedItem, quantityPerItem);
             }
 
         } while (newRecipeItems.Count < numberOfRecipes);
@@ -142,7 +140,6 @@ public class ItemRandomizer : MonoBehaviour
     {
         foreach (var item in objectsToActivate)
         {
-            ItemData itemData = item.Key;
             GameObject obj = item.Value;
 
             obj.SetActive(false);

@@ -78,8 +78,6 @@ public class PlayerController : MonoBehaviour
     {
         if (context.performed && interactables.Count > 0)
         {
-            GameObject currentInteractable = interactables[0].gameObject;
-
             interactables[0].Interact();
             interactables.Remove(interactables[0]);
         }
