@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// UI references for one recipe entry. checkIcon marks an entry whose collected quantity equals the
+/// UI references for one recipe entry. checkIcon marks an entry whose collected quantity reaches the
 /// required one.
 /// </summary>
 public class ItemSlot : MonoBehaviour
